@@ -109,7 +109,7 @@ namespace Oferent.Print
 
                     if (woCode == null)
                     {
-                        tempHeader = new Paragraph("To nie jest oferta. Zapis tymczasowy oferty - aby wygenerować ofertę użyj przycisku \"Generuj kosztorys\"", new Font(font10b.BaseFont, font10b.Size + 2, Font.NORMAL, BaseColor.RED));
+                        tempHeader = new Paragraph("To nie jest oferta. Zapis tymczasowy oferty - aby wygenerować ofertę użyj przycisku \"Generuj kosztorys\"", new Font(font10b.BaseFont, font10b.Size + 2, Font.NORMAL, BaseColor.Red));
                         tempHeader.SpacingAfter = 10f;
                         tempHeader.SpacingBefore = 10f;
                         doc.Add(tempHeader);
@@ -280,7 +280,7 @@ namespace Oferent.Print
                     }
                     else
                     {
-                        tempHeader = new Paragraph("To nie jest oferta. Zapis tymczasowy oferty - aby wygenerować ofertę użyj przycisku \"Generuj kosztorys\"", new Font(font10b.BaseFont, font10b.Size + 2, Font.NORMAL, BaseColor.RED));
+                        tempHeader = new Paragraph("To nie jest oferta. Zapis tymczasowy oferty - aby wygenerować ofertę użyj przycisku \"Generuj kosztorys\"", new Font(font10b.BaseFont, font10b.Size + 2, Font.NORMAL, BaseColor.Red));
                         tempHeader.SpacingAfter = 10f;
                         tempHeader.SpacingBefore = 10f;
                         doc.Add(tempHeader);

@@ -737,7 +737,7 @@ namespace Oferent.ViewModels
                 using (Document document = new Document())
                 {
                     PdfReader reader = new PdfReader(file);
-                    Dictionary<string, string> info = reader.Info;
+                    IDictionary<string, string> info = reader.Info;
                     // Both "CodeWO" and "OfferData" must exist in the PDF Info dictionary. A
                     // missing key throws, and the catch below reports it as InvalidFileFormat.
                     // "CodeWO" is read but not used afterwards.

@@ -1,10 +1,5 @@
 using Oferent.Helpers;
 using Oferent.Models;
-using Oferent.Parsers;
-using Oferent.Properties;
-using Oferent.Services;
-using Oferent.Services.Exceptions;
-using Oferent.Services.ViewServices;
 using System.Windows;
 using System.Windows.Controls;
 using Oferent.Localization;
