@@ -921,7 +921,7 @@ namespace Oferent.ViewModels
             {
                 // An item counts as filled as soon as it has VAT text or a net price, even if the
                 // other one is missing.
-                if (item.VATString.Length > 0 || item.NetUnitPrice != null)
+                if (!string.IsNullOrEmpty(item.VATString) || item.NetUnitPrice != null)
                     return false;
             }
             foreach (EstimateSection subSect in section.EstimateSections)
