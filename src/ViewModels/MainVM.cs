@@ -2482,8 +2482,17 @@ namespace Oferent.ViewModels
         {
             get
             {
+                if (checkOnVies == null)
+                    checkOnVies = new DelegateCommand(CheckOnViesCommand, AlwaysCanExecute);
+
                 return checkOnVies;
             }
+        }
+        private void CheckOnViesCommand(Object parameter)
+        {
+            VIESClient client = new VIESClient();
+            client.CheckCompleted += client_CheckCompleted;
+            client.CheckAsync(OffererData.CountryCode, OffererData.NIP);
         }
 
         void client_CheckCompleted(object sender, CheckCompletedEventArgs e)
@@ -2491,6 +2500,7 @@ namespace Oferent.ViewModels
             if (e.Error == null)
             {
                 InfoWindow info = new InfoWindow();
+                OffererData.NIPIsValid = e.Result != null;
                 // A null result is shown as an invalid VAT number. Otherwise the result text is
                 // shown as well.
                 if (e.Result != null)
