@@ -1906,6 +1906,13 @@ namespace Oferent.ViewModels
         }
         private void PrintCommand(Object parameter)
         {
+            var dataContext = new PrintQuestionWindowVM();
+            dataContext.QuestionText = OferentLocalization.PrintQuestion;
+            dataContext.Generate = Generate;
+            dataContext.Save = Save;
+            PrintQuestionWindow pw = new PrintQuestionWindow();
+            pw.DataContext = dataContext;
+            pw.ShowDialog();
         }
         private void PrintExecute(Object parameter)
         {
