@@ -359,9 +359,9 @@ namespace Oferent.Models
             }
             set
             {
-                // Rounded with the net price decimal places, not NetBidDecimalPlaces. Math.Round
-                // on decimal uses banker's rounding, e.g. 2.345 becomes 2.34 at two places.
-                netBidTotal = Math.Round(value, NetPriceDecimalPlaces);
+                // Rounded with NetBidDecimalPlaces. Math.Round on decimal uses banker's rounding,
+                // e.g. 2.345 becomes 2.34 at two places.
+                netBidTotal = Math.Round(value, NetBidDecimalPlaces);
 
                 NotifyPropertyChanged("NetBidTotal");
                 // SectionSum only mirrors NetBidTotal, so bindings to it must be told whenever the

@@ -2,6 +2,7 @@ using System;
 using System.Xml.Serialization;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel;
+using System.Globalization;
 using Oferent.ViewModels;
 using Oferent.Helpers;
 
@@ -159,12 +160,14 @@ namespace Oferent.Models
                 if(ParentEstimate != null)
                 {
                     decimal? vatPercent = null;
+                    NumberStyles noGroups = NumberStyles.Number & ~NumberStyles.AllowThousands;
 
                     try
                     {
-                        // Parsed with the current culture first. If that fails, commas and dots
-                        // are swapped so that "23.5" and "23,5" both work on either culture.
-                        vatPercent = decimal.Parse(value);
+                        // Parsed with the current culture first, without group separators. If that
+                        // fails, commas and dots are swapped so that "23.5" and "23,5" both work on
+                        // either culture.
+                        vatPercent = decimal.Parse(value, noGroups);
                     }
                     catch (Exception) { }
 
@@ -172,15 +175,15 @@ namespace Oferent.Models
                     {
                         try
                         {
-                            vatPercent = decimal.Parse(value.Replace('.', ','));
+                            vatPercent = decimal.Parse(value.Replace('.', ','), noGroups);
                         }
                         catch (Exception) { }
                     }
-                    else if (vatPercent == null)
+                    if (vatPercent == null)
                     {
                         try
                         {
-                            vatPercent = decimal.Parse(value.Replace(',', '.'));
+                            vatPercent = decimal.Parse(value.Replace(',', '.'), noGroups);
                         }
                         catch (Exception) { }
                     }

@@ -2161,8 +2161,8 @@ namespace Oferent.ViewModels
             public void VatAdd(List<VatData> vats, decimal vat, string vatName, decimal net)
             {
                 // The name is trimmed before it is compared, so " 23 " and "23" end up in the same
-                // group.
-                vatName = vatName.Trim();
+                // group. An item with no VAT yet has no name and joins the unnamed group.
+                vatName = (vatName ?? "").Trim();
                 VatData foundVatData = null;
                 // The object initializer runs VatName's setter before VatDecimal is assigned.
                 // IsDecimal and the rate used for VatSum come from parsing the name, while
