@@ -587,7 +587,7 @@ namespace Oferent.ViewModels
                     // there clears it.
                     IsBusy = true;
                     Stream fs = dialog.OpenFile();
-                    // The stream from the dialog is handed to the worker and read there.
+                    // The stream from the dialog is handed to the worker, read and closed there.
                     DeserializeAsync(fs, false, isOpen);
                 }
                 else
@@ -734,9 +734,11 @@ namespace Oferent.ViewModels
             Estimate estimate = null;
             try
             {
+                // The file from the dialog and the reader are closed once the estimate is read.
+                using (file)
                 using (Document document = new Document())
+                using (PdfReader reader = new PdfReader(file))
                 {
-                    PdfReader reader = new PdfReader(file);
                     IDictionary<string, string> info = reader.Info;
                     // Both "CodeWO" and "OfferData" must exist in the PDF Info dictionary. A
                     // missing key throws, and the catch below reports it as InvalidFileFormat.
