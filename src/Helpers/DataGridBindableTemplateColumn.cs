@@ -124,7 +124,7 @@ namespace Oferent.Helpers
 
         protected override void CancelCellEdit(FrameworkElement editingElement, object uneditedValue)
         {
-            editingElement = GenerateEditingElement(null, null);
+            base.CancelCellEdit(editingElement, uneditedValue);
         }
 
         /// <summary>

@@ -77,6 +77,8 @@ namespace Oferent.ViewModels
 
         private void wcAgency_DownloadStringCompleted(object sender, DownloadStringCompletedEventArgs e)
         {
+            // Cleared first, so that the offer requested at startup keeps it set while it loads.
+            IsBusy = false;
             // On a download error nothing is shown, and the online-offers features simply stay
             // hidden.
             if (e.Error == null)
@@ -109,7 +111,6 @@ namespace Oferent.ViewModels
                     MessageBox.Show("Nie można odczytać oferty z serwera!");
                 }
             }
-            IsBusy = false;
         }
 
         public void LoadOfferFromUrl(string offerId)
@@ -138,8 +139,10 @@ namespace Oferent.ViewModels
                     sw.Write(xml);
                     sw.Flush();
                     ms.Seek(0, SeekOrigin.Begin);
-                    // The offer XML opens as a new estimate (isOpen), not as a price import.
+                    // The offer XML opens as a new estimate (isOpen), not as a price import. The
+                    // worker's completed handler clears IsBusy.
                     DeserializeAsync(ms, true, true);
+                    return;
                 }
                 catch (Exception ex)
                 {
@@ -150,8 +153,6 @@ namespace Oferent.ViewModels
             {
                 MessageBox.Show("Nie można odczytać oferty z serwera!");
             }
-            // IsBusy is cleared here while the worker may still be parsing. Its completed handler
-            // clears it again.
             IsBusy = false;
         }
 
@@ -990,25 +991,24 @@ namespace Oferent.ViewModels
                 if (result == true)
                 {
                     IsBusy = true;
-                    // The offer is marked saved before the PDF is written, so a failed write still
-                    // clears the edited flag.
-                    IsOfferEdited = false;
 
                     using (Stream fs = dialog.OpenFile())
                     {
                         PdfGenerator2 gen = new PdfGenerator2();
                         // A null check code is passed here, unlike SaveGeneratedOfferExecute,
                         // which passes the computed one. PdfGenerator2 reports failure through a
-                        // non-null result.
+                        // non-null result; the offer then stays edited.
                         if (gen.GeneratePdf(getEstimate(), null, Convert.ToBase64String(GetOffer()), this, fs) != null)
                         {
                             InfoWindow info = new InfoWindow();
                             info.TextLinte_1.Text = OferentLocalization.FileSaveError;
                             info.ShowDialog();
+                            return;
                         }
                         fs.Close();
                     }
-                    // The "saved" message also appears after the save-error message.
+                    // The offer is marked saved only once the PDF is written.
+                    IsOfferEdited = false;
                     InfoWindow end = new InfoWindow();
                     end.TextLinte_1.Text = OferentLocalization.FileSaved;
                     end.ShowDialog();
@@ -1183,6 +1183,8 @@ namespace Oferent.ViewModels
                             InfoWindow info = new InfoWindow();
                             info.TextLinte_1.Text = OferentLocalization.FileSaveError;
                             info.ShowDialog();
+                            IsBusy = false;
+                            return;
                         }
                     }
                     IsOfferEdited = false;
@@ -1272,10 +1274,13 @@ namespace Oferent.ViewModels
             // Every code computed is appended with a timestamp to oferent.log in the per-user
             // isolated store. Because Check, Save and Generate all call this method, each of them
             // adds a log line.
-            IsolatedStorageFileStream s = IsolatedStorageFile.GetUserStoreForAssembly().OpenFile("oferent.log", FileMode.Append);
-            byte[] log = GetBytes("[" + DateTime.Now.ToString() + "] " + checkSum.ToLower() + "\n");
-            s.Write(log, 0, log.Length);
-            s.Close();
+            using (IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForAssembly())
+            using (IsolatedStorageFileStream s = store.OpenFile("oferent.log", FileMode.Append))
+            {
+                byte[] log = GetBytes("[" + DateTime.Now.ToString() + "] " + checkSum.ToLower() + "\n");
+                s.Write(log, 0, log.Length);
+                s.Close();
+            }
             // Callers always get lowercase, and the log stores the same lowercase text.
             return checkSum.ToLower();
         }
